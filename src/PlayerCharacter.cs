@@ -31,6 +31,7 @@ public class PlayerCharacter : MonoBehaviour, I_Damagable
         // Shooting is initialised here instead of in its own Start so it has this character set
         // before firing.
         characterShooting.Init();
+        GetComponent<PlayerInventory>().Init();
 
         currentHealth = baseHealth;
 

@@ -1,0 +1,8 @@
+public enum GameScene
+{
+    MainMenu,
+    GameOver,
+    RestScreen,
+    WinScreen,
+    GamePlayLevel
+}

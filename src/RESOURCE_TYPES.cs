@@ -1,0 +1,10 @@
+namespace Nomad.Structures
+{
+    public enum RESOURCE_TYPES
+    {
+        FUEL,
+        FOOD,
+        WATER,
+        AMMO
+    }
+}
