@@ -97,7 +97,6 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-        public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
     }
 
