@@ -81,6 +81,7 @@ public class BaseEnemyClass : MonoBehaviour, I_Damagable
             {
                 attackReady = true;
                 attackTimer = 0;
+                animator.SetBool("Attacking", false);
             }
         }
         else if (characterInRange)

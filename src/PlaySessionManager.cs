@@ -78,6 +78,7 @@ public class PlaySessionManager : SingletionBase<PlaySessionManager>
                 // Level numbers in the list are unique, so removing by value drops only the one
                 // just picked.
                 levelsNotVisited.Remove(level);
+                currentLevelIndex++;
                 gameScene = GameScene.GamePlayLevel;
                 SceneManager.LoadScene(level);
             }

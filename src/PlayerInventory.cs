@@ -93,6 +93,8 @@ public class PlayerInventory : MonoBehaviour
                 Debug.Log("<b> Ammo: </b>" + heldResources.ammo);
                 break;
         }
+
+        worldManager.UpdateHeldUI(heldResources);
     }
 
     /// <summary>

@@ -408,15 +408,15 @@ public class RestLevelManager : MonoBehaviour, IResourceSupplier
     }
 
     /// <summary>
-    /// Travel needs at least one unit of each; ammo is not required.
+    /// Travel needs one hour's cost of each; ammo is not required.
     /// </summary>
     private bool CheckResources()
     {
-        if (currentResources.fuel <= 0)
+        if (currentResources.fuel < requiredJourneyResources.fuel)
             return false;
-        if (currentResources.food <= 0)
+        if (currentResources.food < requiredJourneyResources.food)
             return false;
-        if (currentResources.water <= 0)
+        if (currentResources.water < requiredJourneyResources.water)
             return false;
 
         return true;
@@ -458,7 +458,7 @@ public class RestLevelManager : MonoBehaviour, IResourceSupplier
         }
         else
         {
-            // Refuses to start with no hours chosen or with any supply at 0.
+            // Refuses to start with no hours chosen or with any supply below one hour's cost.
             if (journeySlider.value <= 0 || !CheckResources())
                 return;
 

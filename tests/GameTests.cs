@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Nomad.Structures;
 using UnityEngine;
 using UnityEngine.UI;
@@ -145,22 +143,15 @@ public class GameTests
     // Rules and error paths
 
     [Fact]
-    public void LoadNextLevelVisitsEachLevelOnceThenLogsAnErrorAndStays()
+    public void LoadNextLevelVisitsEachLevelOnceThenLoadsTheWinScreen()
     {
         StartLevel();
         int first = host.scene;
         Do("call PlaySessionManager LoadNextLevel", "wait 0.1");
-        int second = host.scene;
-        Assert.NotEqual(first, second);
+        Assert.NotEqual(first, host.scene);
 
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
         Do("call PlaySessionManager LoadNextLevel", "wait 0.1");
-        Console.SetOut(console);
-
-        Assert.Contains("Error: No more levels", log.ToString());
-        Assert.Equal(second, host.scene);
+        Assert.Equal(3, host.scene);
     }
 
     [Fact]
@@ -209,7 +200,7 @@ public class GameTests
     }
 
     [Fact]
-    public void TravelIsRefusedWithoutHoursOrSuppliesAndStopsWhenOneRunsOut()
+    public void TravelIsRefusedWithoutHoursOrSuppliesAndStopsWhenAnHourCantBePaid()
     {
         RestScreen();
         Do("call RestLevelManager OpenScavengeLevel", "wait 0.1");
@@ -220,11 +211,11 @@ public class GameTests
         Assert.Equal(0, rest.GetProgress());
 
         Do("slide Slider_TravelTime 6", "call RestLevelManager TravelButton", "wait 6");
-        Assert.Equal(4, rest.GetProgress());
-        Assert.Equal(0, rest.GetAvailableResources().water);
+        Assert.Equal(3, rest.GetProgress());
+        Assert.Equal(1, rest.GetAvailableResources().water);
 
         Do("call RestLevelManager TravelButton", "wait 1");
-        Assert.Equal(4, rest.GetProgress());
+        Assert.Equal(3, rest.GetProgress());
     }
 
     [Fact]
