@@ -408,18 +408,11 @@ public class RestLevelManager : MonoBehaviour, IResourceSupplier
     }
 
     /// <summary>
-    /// Travel needs one hour's cost of each; ammo is not required.
+    /// Travel needs one hour's cost of each, as on arrival; ammo is not required.
     /// </summary>
     private bool CheckResources()
     {
-        if (currentResources.fuel < requiredJourneyResources.fuel)
-            return false;
-        if (currentResources.food < requiredJourneyResources.food)
-            return false;
-        if (currentResources.water < requiredJourneyResources.water)
-            return false;
-
-        return true;
+        return CheckMinRequiements();
     }
 
     public int GetTimeOfDay()
