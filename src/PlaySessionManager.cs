@@ -1,5 +1,6 @@
 using Nomad.Structures;
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -14,7 +15,7 @@ public class PlaySessionManager : SingletionBase<PlaySessionManager>
     int progressValue;
 
     GameScene gameScene;
-    System.Collections.Generic.List<int> levelsNotVisited = new System.Collections.Generic.List<int>();
+    List<int> levelsNotVisited = new List<int>();
 
     private void Start()
     {
@@ -50,13 +51,13 @@ public class PlaySessionManager : SingletionBase<PlaySessionManager>
 
     void SetResourcesForLevel()
     {
-        IResourceSupplier resourceSupplier = (IResourceSupplier)(object)FindObjectOfType(typeof(IResourceSupplier));
+        IResourceSupplier resourceSupplier = (IResourceSupplier)FindObjectOfType(typeof(IResourceSupplier));
         resourceSupplier.SetResources(resources);
     }
 
 
     //Load next levels in the progression
-    public void LoadNextLevel(IResourceSupplier resourceSupplier = default(IResourceSupplier))
+    public void LoadNextLevel(IResourceSupplier resourceSupplier = null)
     {
         // With no supplier, the stored values carry over unchanged.
         if (resourceSupplier != null)
