@@ -96,8 +96,8 @@ public class BaseEnemyClass : MonoBehaviour, I_Damagable
                 runDirection = -1;
 
             //Setting Velocity
-            Vector2 playerVelocity = new Vector2(runDirection * runSpeed, rb.velocity.y);
-            rb.velocity = playerVelocity;
+            Vector2 enemyVelocity = new Vector2(runDirection * runSpeed, rb.velocity.y);
+            rb.velocity = enemyVelocity;
 
             //Running Trigger
             animator.SetBool("Running", true);
